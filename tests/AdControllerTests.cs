@@ -20,4 +20,20 @@ public class AdControllerTests : SceneTest {
 		ads.ShowBestFullscreenAd ();
 		Assert.Contains ("Showing AppLovin interstitial", Logged ());
 	}
+
+	[Fact]
+	public void RewardedVideoIsChartboostsElseAppLovinsAndRaisesCompleted ()
+	{
+		Load ();
+		Engine.Run (2.1f);
+		int completed = 0;
+		System.Action<AdStatus, string> onCompleted = (status, text) => completed++;
+		AdController.onRewardedVideoAd += onCompleted;
+		AdController.SharedInstance ().ShowBestRewardedVideo ();
+		Assert.Contains ("Showing Chartboost rewarded video", Logged ());
+		AdController.SharedInstance ().ShowBestRewardedVideo ();
+		Assert.Contains ("Showing AppLovin rewarded video", Logged ());
+		AdController.onRewardedVideoAd -= onCompleted;
+		Assert.Equal (2, completed);
+	}
 }

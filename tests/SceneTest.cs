@@ -27,6 +27,33 @@ public abstract class SceneTest : IDisposable {
 	}
 
 	/// <summary>
+	/// Starts the game as the player does: the main scene and its first frame.
+	/// </summary>
+	protected static void Load (RuntimePlatform platform = RuntimePlatform.Android)
+	{
+		Application.platform = platform;
+		MainScene.Load ();
+		Engine.Run (Engine.Step);
+	}
+
+	/// <summary>
+	/// Sends the method to the active object, as a button's click does.
+	/// </summary>
+	protected static void Tap (string name, string method, object arg = null)
+	{
+		GameObject.Find (name).SendMessage (method, arg);
+	}
+
+	/// <summary>
+	/// The name of the canvas's front child.
+	/// </summary>
+	protected static string Front ()
+	{
+		Transform canvas = GameObject.Find ("Canvas").transform;
+		return canvas.children [canvas.children.Count - 1].gameObject.name;
+	}
+
+	/// <summary>
 	/// What was logged since the last call.
 	/// </summary>
 	protected string Logged ()
