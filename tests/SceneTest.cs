@@ -22,7 +22,6 @@ public abstract class SceneTest : IDisposable {
 
 	public void Dispose ()
 	{
-		Engine.Clear ();
 		File.Delete (PlayerPrefs.path);
 	}
 
