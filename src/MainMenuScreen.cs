@@ -33,6 +33,7 @@ public class MainMenuScreen : MonoBehaviour {
 
 			SoundController.PlayTapFX();
 			HideMyself ();
+			transform.parent.FindChild ("ModeSelectionScreen").GetComponent<ModeSelectionScreen> ().ShowMyself ();
 		}
 	}
 	

@@ -5,7 +5,7 @@ public class ModeSelectionScreen : MonoBehaviour {
 
 
 	/// <summary>
-	/// Set by any button and cleared only in ShowMyself, so Escape is ignored after a choice.
+	/// Set by any button or Escape and cleared only in ShowMyself, so Escape is ignored after a choice.
 	/// </summary>
 	private bool lockTouch;
 
@@ -60,6 +60,8 @@ public class ModeSelectionScreen : MonoBehaviour {
 	{
 		if(!lockTouch){
 			if (Input.GetKeyDown (KeyCode.Escape)) {
+				lockTouch = true;
+				HideMyself();
 				mainMenuScreen.ShowMySelf();
 			}
 		}

@@ -58,6 +58,12 @@ public class MainMenuTests : SceneTest {
 
 		Engine.Press (KeyCode.Escape);
 		Assert.Equal ("MainMenuScreen", Front ());
+		Engine.Run (3);
+		Engine.Press (KeyCode.Escape);
+		Assert.Equal (1, GameObject.Find ("PlayButton").transform.localScale.x);
+		Tap ("MainMenuScreen", "OnClickPlay");
+		Assert.NotNull (GameObject.Find ("ModeSelectionScreen"));
+		Engine.Press (KeyCode.Escape);
 		Tap ("MainMenuScreen", "OnClickQuit");
 		Assert.Contains ("Quit", Logged ());
 		Assert.True (Application.quit);
