@@ -12,7 +12,7 @@ using UnityEngine.UI;
 public class AdController : MonoBehaviour {
 	
 	/// <summary>
-	/// Set in Awake to the latest instance; callers that run before any Awake get null.
+	/// Set in Awake to the one instance that is kept; callers that run before any Awake get null.
 	/// </summary>
 	private static AdController sharedInstance = null;
 
@@ -48,8 +48,12 @@ public class AdController : MonoBehaviour {
 
 	void Awake ()
 	{
-		// A second copy overwrites this reference, and the older one still lives on through
-		// DontDestroyOnLoad.
+		// A second copy, made when the scene loads again, destroys itself, so the kept one alone
+		// handles ad events.
+		if (sharedInstance) {
+			Destroy (gameObject);
+			return;
+		}
 		sharedInstance = this;
 		DontDestroyOnLoad (this.gameObject);
 	}

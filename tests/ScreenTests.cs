@@ -74,12 +74,18 @@ public class ScreenTests : SceneTest {
 	}
 
 	[Fact]
-	public void PaintingLoadsLevel2KeepingOnlyTheAdHub ()
+	public void PaintingLoadsLevel2KeepingOnlyTheAdHubWhichAReloadDoesNotCopy ()
 	{
 		OpenDressUp ();
 		Tap ("DressUpScreen(Clone)", "OnClickPainting");
 		Assert.Contains ("LoadLevel 2", Logged ());
 		Assert.Equal (new[] { "AdController" }, Engine.roots.ConvertAll (t => t.gameObject.name));
+
+		MainScene.Load ();
+		Engine.Run (2.1f);
+		Logged ();
+		AdController.SharedInstance ().ShowBestRewardedVideo ();
+		Assert.Single (Logged ().Split ('\n'), l => l.Contains ("CB didCompleteRewardedVideo"));
 	}
 
 	[Fact]
