@@ -159,8 +159,7 @@ public class AdController : MonoBehaviour {
 
 	public static bool isEditor()
 	{
-		// Only the macOS editor counts as the editor, so a Windows editor takes the device paths.
-		return Application.platform == RuntimePlatform.OSXEditor;  
+		return Application.platform == RuntimePlatform.OSXEditor || Application.platform == RuntimePlatform.WindowsEditor;
 	}
 	
 
