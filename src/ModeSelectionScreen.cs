@@ -84,14 +84,12 @@ public class ModeSelectionScreen : MonoBehaviour {
 
 		TweenScale ts;
 
-		Transform grp = transform;
-		
-		Transform dressUp = grp.FindChild("DressUpButton");
+		Transform dressUp = transform.FindChild("DressUpButton");
 		ts = dressUp.GetComponent<TweenScale>();
 		ts.ResetAndPlayForward();
 		
 		// The child name must match the scene spelling exactly, DishWasingButton.
-		Transform dishWashing = grp.FindChild("DishWasingButton");
+		Transform dishWashing = transform.FindChild("DishWasingButton");
 		ts = dishWashing.GetComponent<TweenScale>();
 		ts.ResetAndPlayForward();
 		
@@ -115,21 +113,19 @@ public class ModeSelectionScreen : MonoBehaviour {
 
 	public void TurnOnButtonAnimations()
 	{
-		Transform grp = transform;
-		Animator dressUp = grp.FindChild("DressUpButton").GetComponent<Animator>();
+		Animator dressUp = transform.FindChild("DressUpButton").GetComponent<Animator>();
 		dressUp.enabled = true;
 		
-		Animator dishWashing = grp.FindChild("DishWasingButton").GetComponent<Animator>();
+		Animator dishWashing = transform.FindChild("DishWasingButton").GetComponent<Animator>();
 		dishWashing.enabled = true;
 	}
 	
 	void TurnOffButtonAnimations()
 	{
-		Transform grp = transform;
-		Animator dressUp = grp.FindChild("DressUpButton").GetComponent<Animator>();
+		Animator dressUp = transform.FindChild("DressUpButton").GetComponent<Animator>();
 		dressUp.enabled = false;
 
-		Animator dishWashing = grp.FindChild("DishWasingButton").GetComponent<Animator>();
+		Animator dishWashing = transform.FindChild("DishWasingButton").GetComponent<Animator>();
 		dishWashing.enabled = false;
 	}
 }

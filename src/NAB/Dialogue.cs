@@ -104,10 +104,8 @@ namespace NAB
         public static Dialogue InstantiateInfoDialogue()
         {
             // The resource must hold a GameObject with a Dialogue component, or this throws.
-            Dialogue d = Resources.Load<GameObject>(PREFAB_FULL_PATH).GetComponent<Dialogue>();
-            Dialogue d2 = (Dialogue)Instantiate(d, Vector3.zero, Quaternion.identity);
-
-            return d2;
+            Dialogue prefab = Resources.Load<GameObject>(PREFAB_FULL_PATH).GetComponent<Dialogue>();
+            return (Dialogue)Instantiate(prefab, Vector3.zero, Quaternion.identity);
         }
     }
 }
