@@ -13,7 +13,7 @@ public class DishWashingScreen : MonoBehaviour {
 		
 		Transform m = canvas.FindChild("ModeSelectionScreen");
 		if(m){
-			modeSelectionScreen = m.GetComponent<ModeSelectionScreen>();;
+			modeSelectionScreen = m.GetComponent<ModeSelectionScreen>();
 		} else {
 			print("Can't find Main Menu");
 		}
@@ -22,9 +22,9 @@ public class DishWashingScreen : MonoBehaviour {
 	
 	public static DishWashingScreen InstantiateMyself()
 	{
-		DishWashingScreen instance = Resources.Load<DishWashingScreen>("DishWashingScreen");
+		DishWashingScreen prefab = Resources.Load<DishWashingScreen>("DishWashingScreen");
 
-		DishWashingScreen obj = (DishWashingScreen)Instantiate (instance);
+		DishWashingScreen obj = (DishWashingScreen)Instantiate (prefab);
 		RectTransform rt = obj.GetComponent<RectTransform> (); 
 		
 		rt.SetParent (GameObject.FindGameObjectWithTag("Canvas").transform, false);

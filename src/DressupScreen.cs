@@ -14,7 +14,7 @@ public class DressupScreen : MonoBehaviour {
 		
 		Transform m = canvas.FindChild("ModeSelectionScreen");
 		if(m){
-			modeSelectionScreen = m.GetComponent<ModeSelectionScreen>();;
+			modeSelectionScreen = m.GetComponent<ModeSelectionScreen>();
 		} else {
 			print("Can't find Main Menu");
 		}
@@ -46,9 +46,9 @@ public class DressupScreen : MonoBehaviour {
 
 	public static DressupScreen InstantiateMyself()
 	{
-		DressupScreen instance = Resources.Load<DressupScreen>("DressUpScreen");
+		DressupScreen prefab = Resources.Load<DressupScreen>("DressUpScreen");
 		
-		DressupScreen obj = (DressupScreen)Instantiate (instance);
+		DressupScreen obj = (DressupScreen)Instantiate (prefab);
 		RectTransform rt = obj.GetComponent<RectTransform> (); 
 		
 		rt.SetParent (GameObject.FindGameObjectWithTag("Canvas").transform, false);
